@@ -88,13 +88,11 @@ namespace NetOffice.ExcelApi
 
         public double ColumnWidth
         {
-            get => Width(Column);
             set { for (int column = Column; column <= lastColumn; column++) { sheet.columnWidths[column] = value; } }
         }
 
         public double RowHeight
         {
-            get => Height(Row);
             set { for (int row = Row; row <= lastRow; row++) { sheet.rowHeights[row] = value; } }
         }
 
