@@ -159,10 +159,9 @@ namespace IxraDex
             {
                 //列名を計算
                 columnName = Convert.ToChar(index % 26 + 65).ToString() + columnName;
-                int temp = index / 26 - 1;
-                index = temp;
+                index = index / 26 - 1;
                 // The loop ends once the quotient minus one reaches -1.
-                if (temp == -1) { break; }
+                if (index == -1) { break; }
             }
             return columnName;
         }
@@ -177,9 +176,8 @@ namespace IxraDex
             double index = 0;
             for (int i = 0; i < columnName.Length; i++)
             {
-                int tempIndex = columnName.Length - i - 1;
                 // Each letter maps to 1..26, since 'A' is 65.
-                int chToNumber = Convert.ToChar(columnName[tempIndex]) - 64;
+                int chToNumber = columnName[columnName.Length - i - 1] - 64;
                 // Letters are weighted by powers of 26 from the right: "AA" = 1 * 26 + 1 = 27.
                 index += chToNumber * Math.Pow(26, i);
             }
@@ -399,10 +397,9 @@ namespace IxraDex
             {
                 for (var j = values.GetLowerBound(1); j <= upperBound2; j++)
                 {
-                    object temp = values[i, j];
                     // Cells are joined row by row with commas, and an empty cell gives an empty
                     // field. A1=1, B1 empty, A2=3, B2=4 gives "1,,3,4".
-                    value = value + temp.ConvertNullToSpace() + ",";
+                    value = value + values[i, j].ConvertNullToSpace() + ",";
                 }
             }
 
@@ -598,7 +595,6 @@ namespace IxraDex
 
             try
             {
-                int index = workSheetCopy.Shapes.Count;
                 // Takes the first shape of that name. A missing name throws, and the method
                 // returns null with width and height left at 0.
                 shapeCopy = workSheetCopy.Shapes.Range(shapeName)[1]; 
@@ -1062,7 +1058,7 @@ namespace IxraDex
         private Excel.Shape AddChart(Excel.Worksheet worksheet, XlChartType xlChartType, string dataAddress, string title, float left, float top, float width, float height)
         {
             // Style -1 asks for the default style of the chart type.
-            Excel.Shape shape = worksheet.Shapes.AddChart2(-1, (XlChartType)xlChartType, left, top, width, height);
+            Excel.Shape shape = worksheet.Shapes.AddChart2(-1, xlChartType, left, top, width, height);
             shape.Chart.SetSourceData(GetCell(worksheet, dataAddress));
             // An empty title deletes the title element instead of showing an empty one.
             if (title != "")
