@@ -65,12 +65,12 @@ namespace IxraDex
         /// </summary>
         public ExcelIndexData()
         {
-            defaultColumnIndex = -1;
-            defaultRowIndex = -1;
-            columnIndex = -1;
-            rowIndex = -1;
-            columnCount = -1;
-            rowCount = -1;
+            defaultColumnIndex = Const.NULL_INT_VALUE;
+            defaultRowIndex = Const.NULL_INT_VALUE;
+            columnIndex = Const.NULL_INT_VALUE;
+            rowIndex = Const.NULL_INT_VALUE;
+            columnCount = Const.NULL_INT_VALUE;
+            rowCount = Const.NULL_INT_VALUE;
         }
         public string CreateRangeValue()
         {
@@ -84,12 +84,12 @@ namespace IxraDex
         {
             if
             (
-                defaultColumnIndex == -1 &&
-                defaultRowIndex == -1 &&
-                columnIndex == -1 &&
-                rowIndex == -1 &&
-                columnCount == -1 &&
-                rowCount == -1
+                defaultColumnIndex == Const.NULL_INT_VALUE &&
+                defaultRowIndex == Const.NULL_INT_VALUE &&
+                columnIndex == Const.NULL_INT_VALUE &&
+                rowIndex == Const.NULL_INT_VALUE &&
+                columnCount == Const.NULL_INT_VALUE &&
+                rowCount == Const.NULL_INT_VALUE
             )
             {
                 return true;
