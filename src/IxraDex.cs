@@ -671,16 +671,16 @@ namespace IxraDex
 
             //貼り付け処理と貼り付け完了待ちの処理
             bool retry = false;
-            int shapeCount;
-            for (shapeCount = 0; shapeCount < 3; shapeCount++)
+            int pasteAttempt;
+            for (pasteAttempt = 0; pasteAttempt < 3; pasteAttempt++)
             {
                 try
                 {
                     // Waits before a retry: 2 s before the second attempt, 3 s before the third.
-                    if (retry) { System.Threading.Thread.Sleep(1000 + (1000 * shapeCount)); }
+                    if (retry) { System.Threading.Thread.Sleep(1000 + (1000 * pasteAttempt)); }
 
                     //タイミングを取る
-                    for (int shapeBreakCount = 0; shapeBreakCount < 3; shapeBreakCount++)
+                    for (int clipboardCheck = 0; clipboardCheck < 3; clipboardCheck++)
                     {
                         // Waits up to 3 s, polling once a second, for shape or image data on the
                         // clipboard. After that the paste is tried anyway.
@@ -708,7 +708,7 @@ namespace IxraDex
                 catch(Exception ex)
                 {
                     //最後はリトライしない
-                    if(shapeCount == 2 || CheckNotRetry(ex)) 
+                    if(pasteAttempt == 2 || CheckNotRetry(ex)) 
                     { 
                         throw;
                     }
